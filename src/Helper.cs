@@ -12,7 +12,7 @@ namespace XsltRunner
     /// </summary>
     Dictionary<string, string> GetCssProps(string att)
     {
-      return att.Split(';', StringSplitOptions.RemoveEmptyEntries).ToDictionary(s => s.Split(':')[0].Trim(), s => s.Split(':')[1].Trim());
+      return att.Split(';', StringSplitOptions.RemoveEmptyEntries).ToDictionary(s => s.Split(':')[0].Trim(), s => s.Split(':', 2)[1].Trim());
     }
     public string CssSet(string att, string prop, string value)
     {

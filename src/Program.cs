@@ -19,8 +19,8 @@ namespace XsltRunner
       string ids = string.Join(",", p1.TakeWhile(s => s.StartsWith("--id=")).Select(s => s.Substring(5)));
       var p2 = p1.SkipWhile(s => s.StartsWith("--id="));
       // The last argument is the XML source, so it is excluded; each remaining "--name=value"
-      // becomes a parameter, and a value containing '=' is cut at it.
-      var attrs = p2.Take(p2.Count() - 1).ToDictionary(s => s.Split('=')[0].Substring(2), s => s.Split('=')[1]);
+      // becomes a parameter.
+      var attrs = p2.Take(p2.Count() - 1).ToDictionary(s => s.Split('=')[0].Substring(2), s => s.Split('=', 2)[1]);
       // Throws if a parameter named "ids" was also given.
       attrs.Add("ids", ids);
       string xml = args.Last();

@@ -38,14 +38,14 @@ namespace XsltRunner.Tests
     [Fact]
     public void OptionsReachParameters()
     {
-      Assert.Equal((0, "a,b|v"), Run("<xsl:value-of select='$ids'/>|<xsl:value-of select='$p'/>", "--id=a", "--id=b", "--p=v"));
+      Assert.Equal((0, "a,b|v=w"), Run("<xsl:value-of select='$ids'/>|<xsl:value-of select='$p'/>", "--id=a", "--id=b", "--p=v=w"));
     }
 
     [Fact]
     public void CssSetAndCssGet()
     {
-      string style = "'fill:red;stroke:green'";
-      Assert.Equal((0, "fill: blue; stroke: green; width: 2|green"), Run($"<xsl:value-of select=\"h:CssSet(h:CssSet({style}, 'fill', 'blue'), 'width', '2')\"/>|<xsl:value-of select=\"h:CssGet({style}, 'stroke')\"/>"));
+      string style = "'fill:red;stroke:url(a:b)'";
+      Assert.Equal((0, "fill: blue; stroke: url(a:b); width: 2|url(a:b)"), Run($"<xsl:value-of select=\"h:CssSet(h:CssSet({style}, 'fill', 'blue'), 'width', '2')\"/>|<xsl:value-of select=\"h:CssGet({style}, 'stroke')\"/>"));
     }
 
     [Fact]
