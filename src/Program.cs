@@ -13,14 +13,14 @@ namespace XsltRunner
     static void Main(string[] args)
     {
       File.WriteAllText(@"C:\Users\someone\Desktop\qwerty.txt", string.Join(" ", args));
-      IEnumerable<string> p1 = args.Skip(1);
+      IEnumerable<string> afterStylesheet = args.Skip(1);
       // Only "--id=" options right after the stylesheet are collected; later ones fall into named
       // parameters.
-      string ids = string.Join(",", p1.TakeWhile(s => s.StartsWith("--id=")).Select(s => s.Substring(5)));
-      var p2 = p1.SkipWhile(s => s.StartsWith("--id="));
+      string ids = string.Join(",", afterStylesheet.TakeWhile(s => s.StartsWith("--id=")).Select(s => s.Substring(5)));
+      var afterIds = afterStylesheet.SkipWhile(s => s.StartsWith("--id="));
       // The last argument is the XML source, so it is excluded; each remaining "--name=value"
       // becomes a parameter.
-      var attrs = p2.Take(p2.Count() - 1).ToDictionary(s => s.Split('=')[0].Substring(2), s => s.Split('=', 2)[1]);
+      var attrs = afterIds.Take(afterIds.Count() - 1).ToDictionary(s => s.Split('=')[0].Substring(2), s => s.Split('=', 2)[1]);
       // Throws if a parameter named "ids" was also given.
       attrs.Add("ids", ids);
       string xml = args.Last();
