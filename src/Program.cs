@@ -41,7 +41,7 @@ namespace XsltRunner
       }
       // Stylesheets reach Helper's public methods through this namespace URI.
       paramList.AddExtensionObject("urn:inkscape-svg-transform:helper", new Helper());
-      transform.Transform((IXPathNavigable)doc, paramList, Console.OpenStandardOutput());
+      transform.Transform(doc, paramList, Console.OpenStandardOutput());
     }
   }
 }
